@@ -1,0 +1,188 @@
+namespace DataClassBuilder.Net.Dll
+{
+    /// <summary>
+    /// Facade that forwards every setting and call to a language-specific writer chosen by
+    /// ClassOutputLanguage; CSharp is the only language with a writer behind it.
+    /// </summary>
+    public class ClassWriter
+    {
+        private DataManager.ClassOutputLanguage classoutputlanguage;
+        private CSharpClassWriter csClassWriter;
+        /// <summary>
+        /// The language is stored before CreateWriter runs, so the forwarding members below already
+        /// see the right language once construction ends.
+        /// </summary>
+        public ClassWriter(DataManager.ClassOutputLanguage classLanguage, bool businessObjectPass)
+        {
+            this.ClassOutputLanguage = classLanguage;
+            this.CreateWriter(classLanguage, businessObjectPass);
+        }
+
+        public DataManager.ClassOutputLanguage ClassOutputLanguage
+        {
+            get
+            {
+                return this.classoutputlanguage;
+            }
+            set
+            {
+                this.classoutputlanguage = value;
+            }
+        }
+
+        /// <summary>
+        /// Reads and writes only reach the writer for CSharp; any other language reads as false and
+        /// a write is dropped. Unlike the two properties below, this one does not check for a
+        /// missing writer first.
+        /// </summary>
+        public bool CreateTableFromXml
+        {
+            get
+            {
+                switch (this.ClassOutputLanguage)
+                {
+                    case DataManager.ClassOutputLanguage.CSharp:
+                        return this.CSClassWriter.CreateTableFromXml;
+
+                }
+                return false;
+            }
+            set
+            {
+                switch (this.ClassOutputLanguage)
+                {
+                    case DataManager.ClassOutputLanguage.CSharp:
+                        this.CSClassWriter.CreateTableFromXml = value;
+                        break;
+
+                }
+            }
+        }
+
+        /// <summary>
+        /// Guarded against a null writer, so with no writer created this reads as false and a write
+        /// has no effect.
+        /// </summary>
+        public bool CreateTableFromDatabase
+        {
+            get
+            {
+                bool results = false;
+                if (this.CSClassWriter != null)
+                {
+                    switch (this.ClassOutputLanguage)
+                    {
+                        case DataManager.ClassOutputLanguage.CSharp:
+                            results = this.CSClassWriter.CreateTableFromDatabase;
+                            break;
+
+                    }
+                }
+                return results;
+            }
+            set
+            {
+                if (this.CSClassWriter != null)
+                {
+                    switch (this.ClassOutputLanguage)
+                    {
+                        case DataManager.ClassOutputLanguage.CSharp:
+                            this.CSClassWriter.CreateTableFromDatabase = value;
+                            break;
+
+                    }
+                }
+            }
+        }
+
+        internal CSharpClassWriter CSClassWriter
+        {
+            get
+            {
+                return this.csClassWriter;
+            }
+            set
+            {
+                this.csClassWriter = value;
+            }
+        }
+
+        /// <summary>
+        /// For CSharp the message comes from the writer; any other language gets the fixed text
+        /// saying the language has not been set.
+        /// </summary>
+        public string FailedReason
+        {
+            get
+            {
+                switch (this.ClassOutputLanguage)
+                {
+                    case DataManager.ClassOutputLanguage.CSharp:
+                        return this.CSClassWriter.FailedReason;
+
+                }
+                return "Class Output Language Has Not Been Set.";
+            }
+        }
+
+        public bool HardCodeCreateTable
+        {
+            get
+            {
+                bool results = false;
+                if (this.CSClassWriter != null)
+                {
+                    switch (this.ClassOutputLanguage)
+                    {
+                        case DataManager.ClassOutputLanguage.CSharp:
+                            results = this.CSClassWriter.HardCodeCreateTable;
+                            break;
+
+                    }
+                }
+                return results;
+            }
+            set
+            {
+                if (this.CSClassWriter != null)
+                {
+                    switch (this.ClassOutputLanguage)
+                    {
+                        case DataManager.ClassOutputLanguage.CSharp:
+                            this.CSClassWriter.HardCodeCreateTable = value;
+                            break;
+
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Replaces any existing writer with a new one. Languages other than CSharp leave the
+        /// current writer in place, which may be null.
+        /// </summary>
+        public void CreateWriter(DataManager.ClassOutputLanguage ClassLanguage, bool businessObjectPass)
+        {
+            switch (ClassLanguage)
+            {
+                case DataManager.ClassOutputLanguage.CSharp:
+                    this.CSClassWriter = new CSharpClassWriter(businessObjectPass);
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// Returns false without writing anything when the language has no writer case.
+        /// </summary>
+        public bool WriteDataClasses(DataManager dataManager)
+        {
+            switch (this.ClassOutputLanguage)
+            {
+                case DataManager.ClassOutputLanguage.CSharp:
+                    return this.CSClassWriter.WriteDataClasses(dataManager);
+
+            }
+            return false;
+        }
+    }
+}
