@@ -2,12 +2,13 @@ namespace DataClassBuilder.Net.Dll
 {
     /// <summary>
     /// Facade that forwards every setting and call to a language-specific writer chosen by
-    /// ClassOutputLanguage; CSharp is the only language with a writer behind it.
+    /// ClassOutputLanguage: CSharpClassWriter for CSharp, VBNetClassWriter for VBNet.
     /// </summary>
     public class ClassWriter
     {
         private DataManager.ClassOutputLanguage classoutputlanguage;
         private CSharpClassWriter csClassWriter;
+        private VBNetClassWriter vbClassWriter;
         /// <summary>
         /// The language is stored before CreateWriter runs, so the forwarding members below already
         /// see the right language once construction ends.
@@ -31,7 +32,7 @@ namespace DataClassBuilder.Net.Dll
         }
 
         /// <summary>
-        /// Reads and writes only reach the writer for CSharp; any other language reads as false and
+        /// Reads and writes reach the writer of the language; any other language reads as false and
         /// a write is dropped. Unlike the two properties below, this one does not check for a
         /// missing writer first.
         /// </summary>
@@ -43,6 +44,8 @@ namespace DataClassBuilder.Net.Dll
                 {
                     case DataManager.ClassOutputLanguage.CSharp:
                         return this.CSClassWriter.CreateTableFromXml;
+                    case DataManager.ClassOutputLanguage.VBNet:
+                        return this.VBClassWriter.CreateTableFromXml;
 
                 }
                 return false;
@@ -53,6 +56,9 @@ namespace DataClassBuilder.Net.Dll
                 {
                     case DataManager.ClassOutputLanguage.CSharp:
                         this.CSClassWriter.CreateTableFromXml = value;
+                        break;
+                    case DataManager.ClassOutputLanguage.VBNet:
+                        this.VBClassWriter.CreateTableFromXml = value;
                         break;
 
                 }
@@ -68,12 +74,15 @@ namespace DataClassBuilder.Net.Dll
             get
             {
                 bool results = false;
-                if (this.CSClassWriter != null)
+                if (this.CSClassWriter != null || this.VBClassWriter != null)
                 {
                     switch (this.ClassOutputLanguage)
                     {
                         case DataManager.ClassOutputLanguage.CSharp:
                             results = this.CSClassWriter.CreateTableFromDatabase;
+                            break;
+                        case DataManager.ClassOutputLanguage.VBNet:
+                            results = this.VBClassWriter.CreateTableFromDatabase;
                             break;
 
                     }
@@ -82,12 +91,15 @@ namespace DataClassBuilder.Net.Dll
             }
             set
             {
-                if (this.CSClassWriter != null)
+                if (this.CSClassWriter != null || this.VBClassWriter != null)
                 {
                     switch (this.ClassOutputLanguage)
                     {
                         case DataManager.ClassOutputLanguage.CSharp:
                             this.CSClassWriter.CreateTableFromDatabase = value;
+                            break;
+                        case DataManager.ClassOutputLanguage.VBNet:
+                            this.VBClassWriter.CreateTableFromDatabase = value;
                             break;
 
                     }
@@ -107,9 +119,21 @@ namespace DataClassBuilder.Net.Dll
             }
         }
 
+        internal VBNetClassWriter VBClassWriter
+        {
+            get
+            {
+                return this.vbClassWriter;
+            }
+            set
+            {
+                this.vbClassWriter = value;
+            }
+        }
+
         /// <summary>
-        /// For CSharp the message comes from the writer; any other language gets the fixed text
-        /// saying the language has not been set.
+        /// For CSharp and VBNet the message comes from the writer; any other language gets the
+        /// fixed text saying the language has not been set.
         /// </summary>
         public string FailedReason
         {
@@ -119,6 +143,8 @@ namespace DataClassBuilder.Net.Dll
                 {
                     case DataManager.ClassOutputLanguage.CSharp:
                         return this.CSClassWriter.FailedReason;
+                    case DataManager.ClassOutputLanguage.VBNet:
+                        return this.VBClassWriter.FailedReason;
 
                 }
                 return "Class Output Language Has Not Been Set.";
@@ -130,12 +156,15 @@ namespace DataClassBuilder.Net.Dll
             get
             {
                 bool results = false;
-                if (this.CSClassWriter != null)
+                if (this.CSClassWriter != null || this.VBClassWriter != null)
                 {
                     switch (this.ClassOutputLanguage)
                     {
                         case DataManager.ClassOutputLanguage.CSharp:
                             results = this.CSClassWriter.HardCodeCreateTable;
+                            break;
+                        case DataManager.ClassOutputLanguage.VBNet:
+                            results = this.VBClassWriter.HardCodeCreateTable;
                             break;
 
                     }
@@ -144,12 +173,15 @@ namespace DataClassBuilder.Net.Dll
             }
             set
             {
-                if (this.CSClassWriter != null)
+                if (this.CSClassWriter != null || this.VBClassWriter != null)
                 {
                     switch (this.ClassOutputLanguage)
                     {
                         case DataManager.ClassOutputLanguage.CSharp:
                             this.CSClassWriter.HardCodeCreateTable = value;
+                            break;
+                        case DataManager.ClassOutputLanguage.VBNet:
+                            this.VBClassWriter.HardCodeCreateTable = value;
                             break;
 
                     }
@@ -158,8 +190,8 @@ namespace DataClassBuilder.Net.Dll
         }
 
         /// <summary>
-        /// Replaces any existing writer with a new one. Languages other than CSharp leave the
-        /// current writer in place, which may be null.
+        /// Replaces any existing writer with a new one. Languages other than CSharp and VBNet leave
+        /// the current writer in place, which may be null.
         /// </summary>
         public void CreateWriter(DataManager.ClassOutputLanguage ClassLanguage, bool businessObjectPass)
         {
@@ -167,6 +199,9 @@ namespace DataClassBuilder.Net.Dll
             {
                 case DataManager.ClassOutputLanguage.CSharp:
                     this.CSClassWriter = new CSharpClassWriter(businessObjectPass);
+                    break;
+                case DataManager.ClassOutputLanguage.VBNet:
+                    this.VBClassWriter = new VBNetClassWriter();
                     break;
             }
         }
@@ -180,6 +215,8 @@ namespace DataClassBuilder.Net.Dll
             {
                 case DataManager.ClassOutputLanguage.CSharp:
                     return this.CSClassWriter.WriteDataClasses(dataManager);
+                case DataManager.ClassOutputLanguage.VBNet:
+                    return this.VBClassWriter.WriteDataClasses(dataManager);
 
             }
             return false;

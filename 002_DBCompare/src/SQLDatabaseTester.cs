@@ -1,7 +1,6 @@
 using System;
 using DataClassBuilder.Net.Dll;
 using System.Data.OleDb;
-using DataJuggler.Core;
 
 namespace DBCompare
 {
