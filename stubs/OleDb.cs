@@ -23,7 +23,7 @@ namespace System.Data.OleDb
     /// <summary>
     /// A Jet connection, opened on the SQLite file that its Data Source names.
     /// </summary>
-    public class OleDbConnection : IDisposable
+    public class OleDbConnection
     {
         private const int FlagsBase = 0x4A;
         private const int FlagFixedLength = 0x10;
@@ -93,11 +93,6 @@ namespace System.Data.OleDb
         public void Close()
         {
             this.sqlite.Close();
-        }
-
-        public void Dispose()
-        {
-            this.sqlite.Dispose();
         }
 
         /// <summary>
