@@ -2,7 +2,9 @@ namespace Backend.Tests
 {
     using System;
     using System.Data.OleDb;
+    using System.IO;
     using DataClassBuilder.Net.Dll;
+    using Microsoft.Data.Sqlite;
     using Xunit;
 
     public class AccessDatabaseConnectorTests
@@ -26,7 +28,9 @@ namespace Backend.Tests
             Assert.True(key.PrimaryKey);
             Assert.Equal(DataManager.AccessMode.ReadOnly, key.AccessMode);
             Assert.Same(key, customer.PrimaryKey);
-            Assert.Equal(DataManager.DataTypes.Integer, customer.Fields[customer.Fields.GetIndex("Qty")].DataType);
+            DataField qty = customer.Fields[customer.Fields.GetIndex("Qty")];
+            Assert.Equal(DataManager.DataTypes.Integer, qty.DataType);
+            Assert.Equal(DataManager.AccessMode.ReadWrite, qty.AccessMode);
             DataField name = customer.Fields[customer.Fields.GetIndex("Name")];
             Assert.Equal(DataManager.DataTypes.String, name.DataType);
             Assert.Equal(50, name.Size);
@@ -38,6 +42,8 @@ namespace Backend.Tests
                 Assert.Equal(index, customer.Fields[index].Index);
             }
             Assert.False(database.Tables[database.Tables.GetIndex("Note")].HasPrimaryKey);
+            SqliteConnection.ClearAllPools();
+            Assert.False(IsOpen(path));
         }
 
         [Fact]
@@ -63,10 +69,14 @@ namespace Backend.Tests
         }
 
         [Fact]
-        public void LoadDatabaseSchema_MissingFileThrows()
+        public void LoadDatabaseSchema_MissingOrNonDatabaseFileThrows()
         {
             Exception error = Assert.Throws<Exception>(() => new AccessDatabaseConnector().LoadDatabaseSchema(new DataManager(), "/no/such/file.mdb", true));
+            string text = Path.GetTempFileName();
+            File.WriteAllText(text, new string('x', 200));
 
+            Assert.Equal("Error loading database schema", error.Message);
+            error = Assert.Throws<Exception>(() => new AccessDatabaseConnector().LoadDatabaseSchema(new DataManager(), text, true));
             Assert.Equal("Error loading database schema", error.Message);
         }
 
@@ -94,6 +104,7 @@ namespace Backend.Tests
             AccessDatabaseConnector connector = new AccessDatabaseConnector();
             Database database = connector.LoadDatabaseSchema(new DataManager(), TestDatabase.Create(), true);
 
+            Assert.Same(database, new AccessDatabaseConnector().LoadDatabaseData(database));
             connector.LoadDatabaseData(database);
 
             DataTable customer = database.Tables[database.Tables.GetIndex("Customer")];
@@ -145,6 +156,27 @@ namespace Backend.Tests
 
             Assert.False(connector.ExecuteNonQuery("Insert Into Nowhere Values (1)"));
             Assert.Contains("Nowhere", connector.FailedReason);
+        }
+
+        /// <summary>
+        /// True when this process holds the file open.
+        /// </summary>
+        private static bool IsOpen(string path)
+        {
+            foreach (string descriptor in Directory.GetFiles("/proc/self/fd"))
+            {
+                try
+                {
+                    if (new FileInfo(descriptor).LinkTarget == path)
+                    {
+                        return true;
+                    }
+                }
+                catch (IOException)
+                {
+                }
+            }
+            return false;
         }
     }
 }

@@ -58,6 +58,11 @@ namespace Backend.Tests
             Assert.Equal(new[] { "            ' Customer Properties" }, readers.GenerateList("Customer", DataManager.ClassReadingMode.PropertiesMode).ToArray());
             Assert.Equal(new[] { "            ' CustomerCollection Methods" }, readers.GenerateList("CustomerCollection", DataManager.ClassReadingMode.MethodsMode).ToArray());
             Assert.Equal(new[] { "            ' Note Properties" }, readers.GenerateList("Note", DataManager.ClassReadingMode.PropertiesMode).ToArray());
+
+            File.WriteAllText(classFile, edited.ToString().Replace("' Customer Methods", "' Customer Methods, edited"));
+            readers = new ClassReadersCollection();
+            Assert.True(readers.ReadClasses(classFile, dataManager.Databases, language));
+            Assert.Equal(new[] { "            ' Customer Methods, edited" }, readers.GenerateList("Customer", DataManager.ClassReadingMode.MethodsMode).ToArray());
         }
 
         [Fact]
@@ -85,8 +90,39 @@ namespace Backend.Tests
                 "    }",
                 "}"
             });
+            ClassReadersCollection readers = new ClassReadersCollection();
+
+            Assert.True(readers.ReadClasses(classFile, Databases("Widget", "Gadget"), DataManager.ClassOutputLanguage.CSharp));
+
+            ArrayList methods = readers.GenerateList("Widget", DataManager.ClassReadingMode.MethodsMode);
+            Assert.Equal(new[] { "void A() { }", "#region Helpers", "void B() { }", "#endregion" }, Array.ConvertAll(methods.ToArray(), line => ((string)line).Trim()));
+            Assert.Single(readers.GenerateList("Widget", DataManager.ClassReadingMode.PropertiesMode));
+            Assert.Empty(readers.GenerateList("Gadget", DataManager.ClassReadingMode.MethodsMode));
+            Assert.Single(readers);
+        }
+
+        [Fact]
+        public void ReadClasses_WithoutTheRegistryKeyFails()
+        {
+            Environment.SetEnvironmentVariable("STUB_REGISTRY_ROOT", Directory.CreateTempSubdirectory("backend-registry-").FullName);
+            ClassReader reader = new ClassReader(DataManager.ClassOutputLanguage.CSharp);
+            string classFile = Path.Combine(this.tempPath, "Widget.cs");
+            File.WriteAllLines(classFile, new[] { "    class Widget" });
+            ClassReadersCollection readers = new ClassReadersCollection();
+
+            reader.TempPath = this.tempPath;
+            Assert.Null(reader.TempPath);
+            Assert.False(readers.ReadClasses(classFile, Databases("Widget"), DataManager.ClassOutputLanguage.CSharp));
+            Assert.Equal("The TempPath value could not be read from the registry.", readers.LastErrorMessage);
+        }
+
+        /// <summary>
+        /// One database holding a table of each name.
+        /// </summary>
+        private static DBCollection Databases(params string[] tableNames)
+        {
             Database database = new Database(new DataManager());
-            foreach (string name in new[] { "Widget", "Gadget" })
+            foreach (string name in tableNames)
             {
                 DataTable table = new DataTable(database);
                 table.Name = name;
@@ -94,15 +130,7 @@ namespace Backend.Tests
             }
             DBCollection databases = new DBCollection();
             databases.Add(database);
-            ClassReadersCollection readers = new ClassReadersCollection();
-
-            Assert.True(readers.ReadClasses(classFile, databases, DataManager.ClassOutputLanguage.CSharp));
-
-            ArrayList methods = readers.GenerateList("Widget", DataManager.ClassReadingMode.MethodsMode);
-            Assert.Equal(new[] { "void A() { }", "#region Helpers", "void B() { }", "#endregion" }, Array.ConvertAll(methods.ToArray(), line => ((string)line).Trim()));
-            Assert.Single(readers.GenerateList("Widget", DataManager.ClassReadingMode.PropertiesMode));
-            Assert.Empty(readers.GenerateList("Gadget", DataManager.ClassReadingMode.MethodsMode));
-            Assert.Single(readers);
+            return databases;
         }
     }
 }

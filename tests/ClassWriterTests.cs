@@ -74,6 +74,37 @@ namespace Backend.Tests
             Assert.Contains("Database Constructor", code);
         }
 
+        /// <summary>
+        /// An excluded field is named nowhere, an internal one has the language's keyword, and
+        /// YesNo, Percentage and Binary (Note.Photo) fields give no text that fails to compile.
+        /// </summary>
+        [Theory]
+        [InlineData(DataManager.ClassOutputLanguage.CSharp, "internal int Qty", "this.boolactive = Row.ParseStringToBoolean(Row.Fields[4].FieldValue);", "this.Active != null")]
+        [InlineData(DataManager.ClassOutputLanguage.VBNet, "Friend Property Qty() As Integer", "Me.boolactive = Row.ParseStringToBoolean(Row.Fields(4).FieldValue)", "Me.Active Is Nothing")]
+        public void WriteDataClasses_FieldSettingsAndTypesGiveDeclaredMembers(DataManager.ClassOutputLanguage language, string internalProperty, string booleanLoad, string booleanNullCheck)
+        {
+            DataManager dataManager = TestDatabase.LoadDataManager("Fields.txt");
+            DataTable customer = TestDatabase.Table(dataManager, "Customer");
+            customer.Fields[customer.Fields.GetIndex("Qty")].Scope = DataManager.Scope.Internal;
+            customer.Fields[customer.Fields.GetIndex("Name")].Exclude = true;
+            customer.Fields[customer.Fields.GetIndex("Balance")].DataType = DataManager.DataTypes.Percentage;
+            ClassWriter writer = new ClassWriter(language, false);
+            writer.HardCodeCreateTable = true;
+
+            Assert.True(writer.WriteDataClasses(dataManager));
+
+            string code = File.ReadAllText(dataManager.ReturnFullPath("Fields.txt"));
+            Assert.Contains(internalProperty, code);
+            Assert.Contains(booleanLoad, code);
+            Assert.Contains("dblbalance = Row.ParseStringToDouble(Row.Fields", code);
+            Assert.DoesNotContain(booleanNullCheck, code);
+            Assert.DoesNotContain("strname", code);
+            Assert.DoesNotContain("\"name\"", code);
+            Assert.DoesNotMatch(@"(?m)(?<!Table)\.Name\b|^\s*Name = ", code);
+            Assert.DoesNotContain("Not Supported", code);
+            Assert.DoesNotContain("= void", code);
+        }
+
         [Fact]
         public void WriteDataClasses_CollectionAndKeyMembersFollowTheTable()
         {

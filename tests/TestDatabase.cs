@@ -7,7 +7,7 @@ namespace Backend.Tests
 
     /// <summary>
     /// A new SQLite file standing in for an Access database: Customer with two rows, a view of
-    /// its active rows, and a Note table without a primary key.
+    /// its active rows, and a Note table without a primary key, whose Photo is Binary.
     /// </summary>
     internal static class TestDatabase
     {
@@ -22,7 +22,7 @@ namespace Backend.Tests
                     "Create Table Customer (CustomerId INTEGER PRIMARY KEY AUTOINCREMENT, Name VARCHAR(50), Qty INTEGER NOT NULL, Balance CURRENCY, Active BIT);" +
                     "Insert Into Customer (Name, Qty, Balance, Active) Values ('Ann', 3, 12.5, 1), ('Bob', 7, 0, 0);" +
                     "Create View ActiveCustomer As Select CustomerId, Name From Customer Where Active = 1;" +
-                    "Create Table Note (Body TEXT);";
+                    "Create Table Note (Body TEXT, Photo BLOB);";
                 command.ExecuteNonQuery();
             }
             return path;

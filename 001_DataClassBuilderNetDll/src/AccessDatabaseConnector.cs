@@ -149,7 +149,7 @@ namespace DataClassBuilder.Net.Dll
             }
             finally
             {
-                if (this.DatabaseConnection.State != ConnectionState.Closed)
+                if (this.DatabaseConnection != null && this.DatabaseConnection.State != ConnectionState.Closed)
                 {
                     this.DatabaseConnection.Close();
                 }
@@ -205,7 +205,7 @@ namespace DataClassBuilder.Net.Dll
             }
             finally
             {
-                if (this.DatabaseConnection.State != ConnectionState.Closed)
+                if (this.DatabaseConnection != null && this.DatabaseConnection.State != ConnectionState.Closed)
                 {
                     this.DatabaseConnection.Close();
                 }
@@ -299,13 +299,14 @@ namespace DataClassBuilder.Net.Dll
                         }
                         // The type mapping can report Autonumber for columns that do not
                         // auto-increment. A reader check decides: a confirmed column becomes the
-                        // key, otherwise it is downgraded to Integer.
+                        // key, otherwise it is downgraded to a writable Integer.
                         if (field.DataType == DataManager.DataTypes.Autonumber)
                         {
                             bool results = VerifyFieldIsAutoNumber(field, table);
                             if (results == false)
                             {
                                 field.DataType = DataManager.DataTypes.Integer;
+                                field.AccessMode = DataManager.AccessMode.ReadWrite;
                             }
                             else
                             {
@@ -402,8 +403,8 @@ namespace DataClassBuilder.Net.Dll
         }
 
         /// <summary>
-        /// Errors are caught here and not rethrown, so a failure returns only the tables gathered
-        /// so far and the caller never sees an exception.
+        /// A failure while reading the tables, their fields or their keys throws, so the caller
+        /// never gets a partial schema.
         /// </summary>
         public DataTablesCollection LoadDataTablesSchema(Database parentDatabase)
         {
@@ -457,6 +458,7 @@ namespace DataClassBuilder.Net.Dll
                 string stophere = ex.ToString();
                 string tnam = tableName;
                 string cstep = controlStep;
+                throw new System.Exception("Error loading data tables schema");
             }
             return tables;
         }
@@ -472,13 +474,14 @@ namespace DataClassBuilder.Net.Dll
             {
                 string sql = "Select @@identity";
                 this.Command.CommandText = sql;
-                // Any failure, including a null result or one that is not an int, gives 0, which
-                // IsPrimaryKeyUpdateable treats as no identity.
+                // Any failure, including a null result or one that is not an int, gives 0 and sets
+                // LastIdentity to 0, which IsPrimaryKeyUpdateable treats as no identity.
                 dataIdentity = (int)this.Command.ExecuteScalar();
                 this.LastIdentity = dataIdentity;
             }
             catch
             {
+                this.LastIdentity = 0;
                 return 0;
             }
             return dataIdentity;
@@ -486,7 +489,7 @@ namespace DataClassBuilder.Net.Dll
 
         /// <summary>
         /// Opens a second connection from the connection string only to read the Primary_Keys
-        /// schema. Keys whose table or column is not loaded are skipped.
+        /// schema, and closes it. Keys whose table or column is not loaded are skipped.
         /// </summary>
         private DataTablesCollection SetPrimaryKeys(Database sourceDB)
         {
@@ -511,6 +514,7 @@ namespace DataClassBuilder.Net.Dll
                     }
                 }
             }
+            connection.Close();
             return sourceDB.Tables;
         }
 
@@ -531,11 +535,11 @@ namespace DataClassBuilder.Net.Dll
             string tableName = "";
             foreach (System.Data.DataRow row in schemaTable.Rows)
             {
-                // Checks every schema column of each row for the field name, and stops at the
-                // first row where any value matches.
+                // Checks each row's column name against the field name, and stops at the first
+                // row that matches.
                 foreach (DataColumn c in schemaTable.Columns)
                 {
-                    tableName = row[c].ToString();
+                    tableName = row["ColumnName"].ToString();
                     if (field.FieldName.ToLower() == tableName.ToLower())
                     {
                         var autoField = row["IsAutoIncrement"].ToString();

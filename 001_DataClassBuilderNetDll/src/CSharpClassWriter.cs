@@ -6,7 +6,8 @@ namespace DataClassBuilder.Net.Dll
     /// <summary>
     /// Writes data classes in C#: what VBNetClassWriter writes in VB.NET, with the same regions,
     /// members and method bodies. The checks, the type prefixes of the private variables, the
-    /// data type mapping and the scopes come from VBNetClassWriter, so both languages agree.
+    /// data type mapping and the scopes (internal for VB's Friend) come from VBNetClassWriter, so
+    /// both languages agree.
     /// </summary>
     internal class CSharpClassWriter
     {
@@ -127,7 +128,7 @@ namespace DataClassBuilder.Net.Dll
         {
             foreach (DataField field in table.Fields)
             {
-                if (field.Exclude == false && field.DataType != DataManager.DataTypes.NotSupported)
+                if (field.Exclude == false && DataManager.IsSupported(field.DataType))
                 {
                     this.WriteLine("private " + this.ConvertDataType(field.DataType) + " " + this.VariableName(field) + ";");
                 }
@@ -156,7 +157,7 @@ namespace DataClassBuilder.Net.Dll
                     this.WriteComment("Initialize All Strings");
                     foreach (DataField field in table.Fields)
                     {
-                        if (field.DataType == DataManager.DataTypes.String || field.DataType == DataManager.DataTypes.DateTime)
+                        if (field.Exclude == false && (field.DataType == DataManager.DataTypes.String || field.DataType == DataManager.DataTypes.DateTime))
                         {
                             this.WriteLine("this." + field.FieldName + " = \"\";");
                         }
@@ -250,7 +251,7 @@ namespace DataClassBuilder.Net.Dll
                     this.WriteComment("Clone Each Property");
                     foreach (DataField field in table.Fields)
                     {
-                        if (DataManager.IsSupported(field.DataType) == true)
+                        if (field.Exclude == false && DataManager.IsSupported(field.DataType) == true)
                         {
                             this.WriteLine(newObject + "." + this.VariableName(field) + " = this." + field.FieldName + ";");
                         }
@@ -302,7 +303,8 @@ namespace DataClassBuilder.Net.Dll
         }
 
         /// <summary>
-        /// Non-numeric values are checked against null before ToString is called on them.
+        /// Non-numeric values other than bools are checked against null before ToString is called
+        /// on them.
         /// </summary>
         private void WriteExportToDataRowMethod(DataTable table)
         {
@@ -317,12 +319,12 @@ namespace DataClassBuilder.Net.Dll
                 DataRow newRow = new DataRow(table);
                 foreach (DataField field in table.Fields)
                 {
-                    if (DataManager.IsSupported(field.DataType))
+                    if (field.Exclude == false && DataManager.IsSupported(field.DataType))
                     {
                         string value = "this." + field.FieldName + ".ToString()";
                         string update = "Row.Fields[" + field.Index + "].UpdateFieldValue(" + value + ", this.FieldHasChanges(" + this.Quote(field.FieldName) + ", " + value + "));";
                         this.WriteComment(field.FieldName);
-                        if (newRow.IsNumericDataType(field.DataType) == false)
+                        if (newRow.IsNumericDataType(field.DataType) == false && this.ConvertDataType(field.DataType) != "bool")
                         {
                             this.BeginBlock("if (this." + field.FieldName + " != null)");
                             this.WriteLine(update);
@@ -366,7 +368,7 @@ namespace DataClassBuilder.Net.Dll
                 this.BeginBlock("switch (FieldName.ToLower())");
                 foreach (DataField field in table.Fields)
                 {
-                    if (DataManager.IsSupported(field.DataType))
+                    if (field.Exclude == false && DataManager.IsSupported(field.DataType))
                     {
                         this.WriteLine("case " + this.Quote(field.FieldName.ToLower()) + ":");
                         this.Indent = this.Indent + 1;
@@ -433,7 +435,7 @@ namespace DataClassBuilder.Net.Dll
                     this.WriteComment("Load Each Field");
                     foreach (DataField field in table.Fields)
                     {
-                        if (DataManager.IsSupported(field.DataType))
+                        if (field.Exclude == false && DataManager.IsSupported(field.DataType))
                         {
                             string parse = this.Rules.ParseFieldValue(field).Replace("Fields(" + field.Index + ")", "Fields[" + field.Index + "]");
                             this.WriteLine("this." + this.VariableName(field) + " = " + parse + ";");
@@ -564,7 +566,7 @@ namespace DataClassBuilder.Net.Dll
             {
                 foreach (DataField field in table.Fields)
                 {
-                    if ((field.Exclude == false) && field.DataType != DataManager.DataTypes.NotSupported)
+                    if ((field.Exclude == false) && DataManager.IsSupported(field.DataType))
                     {
                         this.WriteProperty(field.Scope, this.ConvertDataType(field.DataType), field.FieldName, field.AccessMode, this.VariableName(field));
                     }
@@ -587,7 +589,7 @@ namespace DataClassBuilder.Net.Dll
         {
             this.WriteLine();
             this.BeginRegion(dataType + " " + name);
-            this.BeginBlock(this.Rules.GetScopeText(scope).ToLower() + " " + dataType + " " + name);
+            this.BeginBlock((scope == DataManager.Scope.Internal ? "internal" : this.Rules.GetScopeText(scope).ToLower()) + " " + dataType + " " + name);
             if (accessMode != DataManager.AccessMode.WriteOnly)
             {
                 this.BeginBlock("get");
@@ -633,7 +635,7 @@ namespace DataClassBuilder.Net.Dll
             }
             foreach (DataField field in table.Fields)
             {
-                if (DataManager.IsSupported(field.DataType))
+                if (field.Exclude == false && DataManager.IsSupported(field.DataType))
                 {
                     this.WriteLine();
                     this.WriteComment("If " + field.FieldName + " Changed");

@@ -189,8 +189,8 @@ namespace DataClassBuilder.Net.Dll
 			{
 				RegistryKey HKLM = Registry.LocalMachine;
 				HKLM = Registry.LocalMachine.OpenSubKey("Software");
-				HKLM = HKLM.OpenSubKey("VelmeRix Automation");
-				HKLM = HKLM.OpenSubKey("DataClassBuilder.Net", true);
+				HKLM = HKLM?.OpenSubKey("VelmeRix Automation");
+				HKLM = HKLM?.OpenSubKey("DataClassBuilder.Net", true);
 
 				if (HKLM != null)
 				{
@@ -257,13 +257,16 @@ namespace DataClassBuilder.Net.Dll
 			className = GetFileNameOnly(FileName);
 
 			tempFile = TempFileDirectory;
+			if (tempFile == null)
+			{
+				this.LastErrorMessage = "The TempPath value could not be read from the registry.";
+				return false;
+			}
 			if (!tempFile.EndsWith("\\")) tempFile += "\\";
 			tempFile += className;
 
-			if (!File.Exists(tempFile))
-			{
-				File.Copy(FileName, tempFile);
-			}
+			// Copied each time, so a class file edited since its last read is not read from an old copy
+			File.Copy(FileName, tempFile, true);
 
 			bool filecopied;
 			filecopied = WaitForFile(FileName, tempFile);
@@ -276,6 +279,7 @@ namespace DataClassBuilder.Net.Dll
 
 			try
 			{
+				this.Reader.Close();
 				this.Reader = new StreamReader(tempFile);
 				System.Text.StringBuilder sb = new System.Text.StringBuilder("class ");
 				sb.Append(ClassName);

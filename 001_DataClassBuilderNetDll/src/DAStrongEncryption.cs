@@ -58,8 +58,8 @@ namespace DataClassBuilder.Net.Dll
 			TripleDES.Key = DESKey;
 			TripleDES.Mode = CipherMode.ECB;
 
-			// convert the string to an ascii byte array
-			byte[] Buffer = System.Text.Encoding.ASCII.GetBytes(StringToEncrypt);
+			// convert the string to a UTF-8 byte array (ASCII text gives the same bytes)
+			byte[] Buffer = System.Text.Encoding.UTF8.GetBytes(StringToEncrypt);
 			string retstring = Convert.ToBase64String(TripleDES.CreateEncryptor().TransformFinalBlock(Buffer, 0, Buffer.Length));
 
 			return retstring;
@@ -87,7 +87,7 @@ namespace DataClassBuilder.Net.Dll
 			TripleDES.Mode = CipherMode.ECB;
 
 			byte[] Buffer = Convert.FromBase64String(StringToDecrypt);
-			return System.Text.Encoding.ASCII.GetString(TripleDES.CreateDecryptor().TransformFinalBlock(Buffer, 0, Buffer.Length));
+			return System.Text.Encoding.UTF8.GetString(TripleDES.CreateDecryptor().TransformFinalBlock(Buffer, 0, Buffer.Length));
 		}
 
 		private string EncryptStringEX(string StringToEncrypt, string Password)

@@ -557,7 +557,7 @@ namespace DataClassBuilder.Net.Dll
 					scopetext = "Protected";
 					break;
 				case DataManager.Scope.Internal:
-					scopetext = "Internal";
+					scopetext = "Friend";
 					break;
 				// Public and any unlisted Scope value both produce "Public".
 				default:
@@ -618,8 +618,8 @@ namespace DataClassBuilder.Net.Dll
 			{
 				// DateTime is included because ConvertDataType maps it to String, so both become
 				// text properties that start out as an empty literal.
-				if(field.DataType == DataManager.DataTypes.String ||
-				   field.DataType == DataManager.DataTypes.DateTime)
+				if(field.Exclude == false && (field.DataType == DataManager.DataTypes.String ||
+				   field.DataType == DataManager.DataTypes.DateTime))
 				{
 					builder = new StringBuilder(field.FieldName);
 					builder.Append(" = ");
@@ -733,8 +733,8 @@ namespace DataClassBuilder.Net.Dll
 			//Make A Switch to determine DataType
 			switch(Field.DataType)
 			{
-				// Autonumber and Integer both parse with ParseStringToInteger, and Currency and
-				// Double both with ParseStringToDouble, e.g. index 2 gives
+				// Autonumber and Integer both parse with ParseStringToInteger, and Currency, Double
+				// and Percentage with ParseStringToDouble, e.g. index 2 gives
 				// Row.ParseStringToInteger(Row.Fields(2).FieldValue).
 				case DataManager.DataTypes.Autonumber:
 					builder.Append("Row.ParseStringToInteger(Row.Fields(");
@@ -748,6 +748,7 @@ namespace DataClassBuilder.Net.Dll
 					return builder.ToString();
 				case DataManager.DataTypes.Currency:
 				case DataManager.DataTypes.Double:
+				case DataManager.DataTypes.Percentage:
 					builder.Append("Row.ParseStringToDouble(Row.Fields(");
 					builder.Append(Field.Index);
 					builder.Append(").FieldValue)");
@@ -762,9 +763,13 @@ namespace DataClassBuilder.Net.Dll
 					builder.Append(Field.Index);
 					builder.Append(").FieldValue");
 					return builder.ToString();
-				// Percentage and unlisted types produce the literal "void", which is not a parse
-				// expression.
-				case DataManager.DataTypes.Percentage:
+				case DataManager.DataTypes.Boolean:
+				case DataManager.DataTypes.YesNo:
+					builder.Append("Row.ParseStringToBoolean(Row.Fields(");
+					builder.Append(Field.Index);
+					builder.Append(").FieldValue)");
+					return builder.ToString();
+				// Unlisted types produce the literal "void", which is not a parse expression.
 				default:
 						return "void"; //Not Supported
 			}
@@ -1048,8 +1053,8 @@ namespace DataClassBuilder.Net.Dll
 			this.WriteComment("Clone Each Property");
 			foreach(DataField field in Table.Fields)
 			{
-				//Make sure this field is not an empty datatype
-				if(DataManager.IsSupported(field.DataType) == true)
+				//Make sure this field is not excluded or an empty datatype
+				if(field.Exclude == false && DataManager.IsSupported(field.DataType) == true)
 				{
 					//Clone This Field
 					string fieldText = this.CloneField(field,objectname);
@@ -2064,7 +2069,7 @@ namespace DataClassBuilder.Net.Dll
 				if(field.Exclude == false)
 				{
 					//Check If DataType Is NotSupported
-					if(field.DataType != DataManager.DataTypes.NotSupported)
+					if(DataManager.IsSupported(field.DataType))
 					{
 						//Write FieldLine
 						builder = new StringBuilder("Private ");
@@ -2195,13 +2200,14 @@ namespace DataClassBuilder.Net.Dll
 			foreach(DataField field in Table.Fields)
 			{
 				//Skip Over Excluded And NotSupported
-				if(DataManager.IsSupported(field.DataType))
+				if(field.Exclude == false && DataManager.IsSupported(field.DataType))
 				{
 					//Create Line: "Row.Value.UpdateFieldValue(_current.FieldName.ToString())"
 					this.WriteComment(field.FieldName);
 					// Non-numeric values are wrapped in an "Is Not Nothing" check before ToString
-					// is called on them. Numeric properties are written without the guard.
-					if (newrow.IsNumericDataType(field.DataType) == false)
+					// is called on them. Numeric and Boolean properties, which VB's Is does not
+					// accept, are written without the guard.
+					if (newrow.IsNumericDataType(field.DataType) == false && this.ConvertDataType(field.DataType) != "Boolean")
 					{
 						textline = this.NullField(field);
 						this.WriteLine(textline);
@@ -2211,7 +2217,7 @@ namespace DataClassBuilder.Net.Dll
 					}
 					textline = this.UpdateLine(field);
 					this.WriteLine(textline);
-					if (newrow.IsNumericDataType(field.DataType) == false)
+					if (newrow.IsNumericDataType(field.DataType) == false && this.ConvertDataType(field.DataType) != "Boolean")
 					{
 					// Restores the Indent raised by the matching test above.
 					this.Indent = this.Indent - 1;
@@ -2254,8 +2260,8 @@ namespace DataClassBuilder.Net.Dll
 		/// <param name="Table">DataTable</param>
 		private void WriteFieldChangesGet(DataField Field, DataTable Table)
 		{
-			//Test If Supported
-			if(DataManager.IsSupported(Field.DataType))
+			//Test If Supported And Not Excluded
+			if(Field.Exclude == false && DataManager.IsSupported(Field.DataType))
 			{
 				this.WriteLine();
 				//Create _current Object Name
@@ -2324,7 +2330,7 @@ namespace DataClassBuilder.Net.Dll
 			//Create Cases
 			foreach(DataField field in Table.Fields)
 			{
-				if(DataManager.IsSupported(field.DataType))
+				if(field.Exclude == false && DataManager.IsSupported(field.DataType))
 				{
 					//Create Case Lines
 					tosub = this.CaseString(field.FieldName.ToLower());
@@ -2637,7 +2643,7 @@ namespace DataClassBuilder.Net.Dll
 		/// </summary>
 		/* INTERNAL */ internal void WriteLine(string LineText, bool NewLine, bool SkipText)
 		{
-			this.WriteLine(LineText, true, false, false);
+			this.WriteLine(LineText, NewLine, SkipText, false);
 		}
 
 		/// <summary>
@@ -2683,8 +2689,8 @@ namespace DataClassBuilder.Net.Dll
 			//Write LoadFields
 			foreach(DataField field in Table.Fields)
 			{
-				//Make Sure That This Field Is A Supported DataType
-				if(DataManager.IsSupported(field.DataType))
+				//Make Sure That This Field Is Not Excluded And Is A Supported DataType
+				if(field.Exclude == false && DataManager.IsSupported(field.DataType))
 				{
 					loadmethod = this.LoadField(field);
 					this.WriteLine(loadmethod);
@@ -2928,7 +2934,7 @@ namespace DataClassBuilder.Net.Dll
 			foreach(DataField field in Table.Fields)
 			{
 				//Dont Write The DataField If Exclude Is True;
-				if((field.Exclude == false) && field.DataType != DataManager.DataTypes.NotSupported)
+				if((field.Exclude == false) && DataManager.IsSupported(field.DataType))
 				{
 					this.WriteProperty(field,false,false);
 				}
