@@ -249,7 +249,7 @@ namespace DataClassBuilder.Net.Dll
         private DataFieldsCollection LoadDataFieldsSchema(DataTable table)
         {
             string tableName = null;
-            string DataFieldsetLenth = null;
+            string maximumLength = null;
             DataFieldsCollection Fields = new DataFieldsCollection();
             DataField field = null;
             try
@@ -281,12 +281,12 @@ namespace DataClassBuilder.Net.Dll
                         }
                         // Non-text columns have a DBNull length, whose ToString is empty, so their
                         // Size comes out as 0.
-                        DataFieldsetLenth = row["Character_Maximum_Length"].ToString();
-                        if (DataFieldsetLenth != null)
+                        maximumLength = row["Character_Maximum_Length"].ToString();
+                        if (maximumLength != null)
                         {
-                            if (DataFieldsetLenth.Length > 0)
+                            if (maximumLength.Length > 0)
                             {
-                                field.Size = int.Parse(DataFieldsetLenth);
+                                field.Size = int.Parse(maximumLength);
                             }
                             else
                             {
@@ -408,19 +408,18 @@ namespace DataClassBuilder.Net.Dll
         /// </summary>
         public DataTablesCollection LoadDataTablesSchema(Database parentDatabase)
         {
-            bool tableJoin = false;
+            bool addTable = false;
             string tableName = "";
             string controlStep = "";
             DataTablesCollection tables = new DataTablesCollection();
             DataTable dataTable = null;
             string tableType = null;
-            int count = 0;
             try
             {
                 System.Data.DataTable schemaTable = this.DatabaseConnection.GetOleDbSchemaTable(OleDbSchemaGuid.Tables, null);
                 foreach (System.Data.DataRow row in schemaTable.Rows)
                 {
-                    tableJoin = false;
+                    addTable = false;
                     dataTable = new DataTable(parentDatabase);
                     controlStep = "Get row table Type";
                     tableType = row["Table_Type"].ToString();
@@ -428,19 +427,18 @@ namespace DataClassBuilder.Net.Dll
                     {
                         controlStep = "Get row table Name";
                         dataTable.Name = row["Table_Name"].ToString();
-                        tableJoin = true;
+                        addTable = true;
                     }
                     // A row can be a table or a view, never both, so the name is set at most once.
                     if (this.LoadViews && this.IsView(tableType))
                     {
                         controlStep = "Get View table Type";
                         dataTable.Name = row["Table_Name"].ToString();
-                        tableJoin = true;
+                        addTable = true;
                     }
 
-                    if (tableJoin)
+                    if (addTable)
                     {
-                        count++;
                         controlStep = "Get DataFields Schema";
                         dataTable.Fields = this.LoadDataFieldsSchema(dataTable);
                         tables.Add(dataTable);
@@ -532,17 +530,17 @@ namespace DataClassBuilder.Net.Dll
             System.Data.DataTable schemaTable;
             OleDbDataReader metaDataReader = command.ExecuteReader(CommandBehavior.KeyInfo);
             schemaTable = metaDataReader.GetSchemaTable();
-            string tableName = "";
+            string columnName = "";
             foreach (System.Data.DataRow row in schemaTable.Rows)
             {
                 // Checks each row's column name against the field name, and stops at the first
                 // row that matches.
                 foreach (DataColumn c in schemaTable.Columns)
                 {
-                    tableName = row["ColumnName"].ToString();
-                    if (field.FieldName.ToLower() == tableName.ToLower())
+                    columnName = row["ColumnName"].ToString();
+                    if (field.FieldName.ToLower() == columnName.ToLower())
                     {
-                        var autoField = row["IsAutoIncrement"].ToString();
+                        string autoField = row["IsAutoIncrement"].ToString();
                         if (autoField.ToLower() == "true")
                         {
                             results = true;

@@ -250,11 +250,11 @@ namespace DataClassBuilder.Net.Dll
 		/// <param name="FileName">FileName with the class</param>
 		public bool ReadClass(string ClassName, string FileName)
 		{
-			string className;
+			string fileNameOnly;
 			string tString = null;
 			string tempFile;
 
-			className = GetFileNameOnly(FileName);
+			fileNameOnly = GetFileNameOnly(FileName);
 
 			tempFile = TempFileDirectory;
 			if (tempFile == null)
@@ -263,13 +263,12 @@ namespace DataClassBuilder.Net.Dll
 				return false;
 			}
 			if (!tempFile.EndsWith("\\")) tempFile += "\\";
-			tempFile += className;
+			tempFile += fileNameOnly;
 
 			// Copied each time, so a class file edited since its last read is not read from an old copy
 			File.Copy(FileName, tempFile, true);
 
-			bool filecopied;
-			filecopied = WaitForFile(FileName, tempFile);
+			WaitForFile(FileName, tempFile);
 
 			this.ClassEnded = false;
 			this.ClassStarted = false;

@@ -323,14 +323,14 @@ namespace DataClassBuilder.Net.Dll
 		{
 			StringBuilder builder=new StringBuilder("Return ");
 			builder.Append(this.AbbreviateDataType(Field.DataType));
-			builder.Append((string)Field.FieldName.ToLower());
+			builder.Append(Field.FieldName.ToLower());
 			return builder.ToString();
 		}
 
 		internal string CreateSetText(DataField Field)
 		{
 			StringBuilder builder=new StringBuilder(this.AbbreviateDataType(Field.DataType));
-			builder.Append((string)Field.FieldName.ToLower());
+			builder.Append(Field.FieldName.ToLower());
 			builder.Append(" = value");
 			return builder.ToString();
 		}
@@ -637,15 +637,15 @@ namespace DataClassBuilder.Net.Dll
 		private string IndentString(string StringToIndent)
 		{
 			//Declare a StringBuilder
-			StringBuilder builder2=new StringBuilder();
+			StringBuilder builder=new StringBuilder();
 			//Loop Thru AmountIndent
 			for (int i =(this.Indent * 4), j = 0; j < i; j++)
 			{
-				builder2.Append(" ");
+				builder.Append(" ");
 			}
-			builder2.Append(StringToIndent);
+			builder.Append(StringToIndent);
 			//Cast to String
-			return builder2.ToString();
+			return builder.ToString();
 		}
 
 		/// <summary>
@@ -797,7 +797,7 @@ namespace DataClassBuilder.Net.Dll
 		/// </summary>
 		/// <param name="Field">DataField that will be updated</param>
 		/// <returns>string containing a statement to update a value in a DataRow.Fields</returns>
-		/* PUBLIC */ public string UpdateLine(DataField Field)
+		public string UpdateLine(DataField Field)
 		{
 			//Create StringBuilder
 			StringBuilder builder=new StringBuilder("Row.Fields(");
@@ -850,7 +850,7 @@ namespace DataClassBuilder.Net.Dll
 		/// This method will write out code for the Add method
 		/// </summary>
 		/// <param name="Table">DataTable</param>
-		/* PRIVATE */ private void WriteAddMethod(DataTable Table)
+		private void WriteAddMethod(DataTable Table)
 		{
 			//BeginRegion
 			this.BeginRegion("Add(DataClass As IDataClass) ");
@@ -950,7 +950,7 @@ namespace DataClassBuilder.Net.Dll
 		/// This method will write out code for a class
 		/// </summary>
 		/// <param name="Table">DataTable</param>
-		/* PRIVATE */ private void WriteClass(DataTable Table)
+		private void WriteClass(DataTable Table)
 		{
 			//Write
 			this.WriteLine();
@@ -989,7 +989,7 @@ namespace DataClassBuilder.Net.Dll
 		/// This method writes out all Class code for a class, not the collection class.
 		/// </summary>
 		/// <param name="Tables">Tables to write</param>
-		/* PRIVATE */ private void WriteClasses(DataTablesCollection Tables)
+		private void WriteClasses(DataTablesCollection Tables)
 		{
 			//Loop Thru And Add Each Table
 			foreach(DataTable table in Tables)
@@ -1025,7 +1025,7 @@ namespace DataClassBuilder.Net.Dll
 		/// This will write out code to clone the current object
 		/// </summary>
 		/// <param name="Table">DataTable</param>
-		/* PRIVATE */ private void WriteCloneMethod(DataTable Table)
+		private void WriteCloneMethod(DataTable Table)
 		{
 			//Begin Region
 			this.BeginRegion("Clone()");
@@ -1202,7 +1202,7 @@ namespace DataClassBuilder.Net.Dll
 		/// This method will write out code for a collection class.
 		/// </summary>
 		/// <param name="Table">DataTable</param>
-		/* PRIVATE */ private void WriteCollectionClass(DataTable Table)
+		private void WriteCollectionClass(DataTable Table)
 		{
 			//Write
 			this.WriteLine();
@@ -1340,7 +1340,7 @@ namespace DataClassBuilder.Net.Dll
 		/// This method will write out the constructors
 		/// </summary>
 		/// <param name="Table">DataTable</param>
-		/* PRIVATE */ private void WriteCollectionConstructors(DataTable Table)
+		private void WriteCollectionConstructors(DataTable Table)
 		{
 			//Begin Region
 			this.BeginRegion("Constructors");
@@ -1563,7 +1563,7 @@ namespace DataClassBuilder.Net.Dll
 		/// This method will write out code for the methods.
 		/// </summary>
 		/// <param name="Table">DataTable</param>
-		/* PRIVATE */ private void WriteCollectionMethods(DataTable Table)
+		private void WriteCollectionMethods(DataTable Table)
 		{
 			//Write Out Region and write
 			this.BeginRegion("Methods");
@@ -1625,7 +1625,7 @@ namespace DataClassBuilder.Net.Dll
 		/// This method will write out code for the Private Variables.
 		/// </summary>
 		/// <param name="Table">DataTable</param>
-		/* PRIVATE */ private void WriteCollectionPrivateVariables(DataTable Table)
+		private void WriteCollectionPrivateVariables(DataTable Table)
 		{
 			//Begin Private Variables Region
 			string classname = this.CollectionClassName(Table.ClassName);
@@ -1661,7 +1661,7 @@ namespace DataClassBuilder.Net.Dll
 		/// This method will write out code for the properties.
 		/// </summary>
 		/// <param name="Table">DataTable</param>
-		/* PRIVATE */ private void WriteCollectionProperties(DataTable Table)
+		private void WriteCollectionProperties(DataTable Table)
 		{
 			//Begin Properties Region
 			string classname = this.CollectionClassName(Table.ClassName);
@@ -1710,7 +1710,7 @@ namespace DataClassBuilder.Net.Dll
 		/// This method will write out code to save this object.
 		/// </summary>
 		/// <param name="Table">DataTable</param>
-		/* PRIVATE */ private void WriteCollectionSaveMethod(DataTable Table)
+		private void WriteCollectionSaveMethod(DataTable Table)
 		{
 			//Begin Method
 			this.BeginRegion("Save(DBConnector As DataClassBuilder.Net.Dll.AccessDatabaseConnector)");
@@ -1822,7 +1822,7 @@ namespace DataClassBuilder.Net.Dll
 		/// This method will write out the constructors
 		/// </summary>
 		/// <param name="Table">DataTable</param>
-		/* PRIVATE */ private void WriteConstructors(DataTable Table)
+		private void WriteConstructors(DataTable Table)
 		{
 			//Begin Region
 			this.BeginRegion("Constructors");
@@ -1897,7 +1897,7 @@ namespace DataClassBuilder.Net.Dll
 		/// This will write out code to create a table based on a DataTable object.
 		/// </summary>
 		/// <param name="Table">DataTable</param>
-		/* PRIVATE */ private void WriteCreateTableMethod(DataTable Table)
+		private void WriteCreateTableMethod(DataTable Table)
 		{
 			//Initialize
 			string tosub = null;
@@ -2015,7 +2015,7 @@ namespace DataClassBuilder.Net.Dll
 		/// </summary>
 		/// <param name="DM">DataManager</param>
 		/// <returns>True if the classes were written</returns>
-		/* PUBLIC */ public bool WriteDataClasses(DataManager DM)
+		public bool WriteDataClasses(DataManager DM)
 		{
 			//Test For Validity
 			if(this.Validate(DM) == false)
@@ -2118,8 +2118,8 @@ namespace DataClassBuilder.Net.Dll
 		{
 			//Write Database Constructor
 			this.BeginRegion("Database Constructor");
-			string xmlconstructor = this.DatabaseConstructor();
-			this.WriteLine(xmlconstructor);
+			string databaseconstructor = this.DatabaseConstructor();
+			this.WriteLine(databaseconstructor);
 			this.WriteLine("End Sub");
 			this.EndRegion();
 			this.WriteLine();
@@ -2297,7 +2297,7 @@ namespace DataClassBuilder.Net.Dll
 		/// This method will write out the FieldHasChanges method.
 		/// </summary>
 		/// <param name="Table">DataTable</param>
-		/* PRIVATE */ private void WriteFieldHasChangesMethod(DataTable Table)
+		private void WriteFieldHasChangesMethod(DataTable Table)
 		{
 			//Begin Method
 			this.BeginRegion("FieldHasChanges(ByVal FieldName As String, ByVal FieldValue As String)");
@@ -2470,7 +2470,7 @@ namespace DataClassBuilder.Net.Dll
 		/// This method will write out code for the GetIndex method.
 		/// </summary>
 		/// <param name="Table">DataTable</param>
-		/* PRIVATE */ private void WriteGetIndex(DataTable Table)
+		private void WriteGetIndex(DataTable Table)
 		{
 			//Initialize
 			string converteddatatype = this.ConvertDataType(Table.PrimaryKey.DataType);
@@ -2613,7 +2613,7 @@ namespace DataClassBuilder.Net.Dll
 		/// <summary>
 		/// Write Line
 		/// </summary>
-		/* INTERNAL */ internal void WriteLine(string LineText, bool NewLine, bool SkipText, bool SkipIndent)
+		internal void WriteLine(string LineText, bool NewLine, bool SkipText, bool SkipIndent)
 		{
 			//Indent String
             string textline = null;
@@ -2641,7 +2641,7 @@ namespace DataClassBuilder.Net.Dll
 		/// <summary>
 		/// Write Line
 		/// </summary>
-		/* INTERNAL */ internal void WriteLine(string LineText, bool NewLine, bool SkipText)
+		internal void WriteLine(string LineText, bool NewLine, bool SkipText)
 		{
 			this.WriteLine(LineText, NewLine, SkipText, false);
 		}
@@ -2649,7 +2649,7 @@ namespace DataClassBuilder.Net.Dll
 		/// <summary>
 		/// Write Line
 		/// </summary>
-		/* INTERNAL */ internal void WriteLine(string LineText, bool NewLine)
+		internal void WriteLine(string LineText, bool NewLine)
 		{
 			//Write Text
 			this.WriteLine(LineText, NewLine, false, false);
@@ -2658,7 +2658,7 @@ namespace DataClassBuilder.Net.Dll
 		/// <summary>
 		/// Write Line
 		/// </summary>
-		/* INTERNAL */ internal void WriteLine(string LineText)
+		internal void WriteLine(string LineText)
 		{
 			this.WriteLine(LineText, true, false, false);
 		}
@@ -2666,7 +2666,7 @@ namespace DataClassBuilder.Net.Dll
 		/// <summary>
 		/// WriteLine
 		/// </summary>
-		/* INTERNAL */ internal void WriteLine()
+		internal void WriteLine()
 		{
 			//Write Line
 			this.WriteLine(null, true, true, false);
@@ -2818,7 +2818,7 @@ namespace DataClassBuilder.Net.Dll
 		/// This method will write out code for the methods.
 		/// </summary>
 		/// <param name="Table">DataTable</param>
-		/* PRIVATE */ private void WriteMethods(DataTable Table)
+		private void WriteMethods(DataTable Table)
 		{
 			//Write Out Region and write
 			this.BeginRegion("Methods");
@@ -2887,7 +2887,7 @@ namespace DataClassBuilder.Net.Dll
 		/// This method will write out code for the Private Variables.
 		/// </summary>
 		/// <param name="Table">DataTable</param>
-		/* PRIVATE */ private void WritePrivateVariables(DataTable Table)
+		private void WritePrivateVariables(DataTable Table)
 		{
 			//Begin Private Variables Region
 			this.BeginRegion("Private Variables");
