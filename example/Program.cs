@@ -7,7 +7,7 @@ namespace Example
     using Stubs;
 
     /// <summary>
-    /// Goes through the library's jobs on a SQLite file that stands in for an Access database:
+    /// Shows what the library does, on a SQLite file that stands in for an Access database:
     /// dotnet run --project example -- (database file) (output folder)
     /// </summary>
     public static class Program
@@ -28,7 +28,7 @@ namespace Example
                 foreach (string insert in new string[] { "Insert Into Customer (Name, Qty, Balance, Active) Values ('Ann', 3, 12.5, 1)", "Insert Into Customer (Name, Qty, Balance, Active) Values ('Bob', 7, 0, 0)" })
                 {
                     connector.ExecuteNonQuery(insert);
-                    Console.WriteLine("J3 inserted, new identity " + connector.QueryForIdentity());
+                    Console.WriteLine("Inserted, new identity " + connector.QueryForIdentity());
                 }
                 connector.DatabaseConnection.Close();
             }
@@ -40,7 +40,7 @@ namespace Example
             foreach (DataTable table in database.Tables)
             {
                 table.CreateCollectionClass = true;
-                Console.Write("J1 " + database.Name + "." + table.Name + ":");
+                Console.Write("Table " + database.Name + "." + table.Name + ":");
                 foreach (DataField field in table.Fields)
                 {
                     Console.Write(" " + field.FieldName + " " + field.DataType + (field.PrimaryKey ? " key" : string.Empty) + ",");
@@ -53,7 +53,7 @@ namespace Example
             {
                 foreach (DataRow row in table.Rows)
                 {
-                    Console.Write("J2 " + table.Name + " row:");
+                    Console.Write("Row of " + table.Name + ":");
                     foreach (DataField field in row.Fields)
                     {
                         Console.Write(" " + field.FieldName + "=" + field.FieldValue);
@@ -74,7 +74,7 @@ namespace Example
                 ClassWriter writer = new ClassWriter(language, false);
                 bool written = writer.WriteDataClasses(dataManager);
                 string classFile = dataManager.ReturnFullPath(dataManager.ClassFileName);
-                Console.WriteLine((language == DataManager.ClassOutputLanguage.CSharp ? "J4 " : "J5 ") + "wrote " + classFile + ": " + written + " " + writer.FailedReason);
+                Console.WriteLine("Wrote " + classFile + ": " + written + " " + writer.FailedReason);
 
                 // A hand-written line in the first class's Custom Methods region, read back below.
                 string marker = language == DataManager.ClassOutputLanguage.CSharp ? "#region Custom Methods" : "#Region \"Custom Methods\"";
@@ -84,12 +84,12 @@ namespace Example
                 File.WriteAllText(classFile, code.Insert(place, "            " + comment + " hand-written in " + language + Environment.NewLine));
                 ClassReadersCollection readers = new ClassReadersCollection();
                 bool read = readers.ReadClasses(classFile, dataManager.Databases, language);
-                Console.WriteLine("J6 read " + language + ": " + read + " " + readers.LastErrorMessage);
+                Console.WriteLine("Read " + language + ": " + read + " " + readers.LastErrorMessage);
                 foreach (DataTable table in database.Tables)
                 {
                     foreach (string line in readers.GenerateList(table.ClassName, DataManager.ClassReadingMode.MethodsMode))
                     {
-                        Console.WriteLine("J6 " + table.ClassName + " custom method line: " + line.Trim());
+                        Console.WriteLine(table.ClassName + " custom method line: " + line.Trim());
                     }
                 }
             }
@@ -98,7 +98,7 @@ namespace Example
             {
                 SQLDatabaseConnector sqlConnector = new SQLDatabaseConnector();
                 sqlConnector.ConnectionString = "Data Source=127.0.0.1," + server.Port + ";User ID=sa;Password=example;Encrypt=False";
-                Console.WriteLine("J8 SQL Server connection test: " + SQLDatabaseTester.TestDatabaseConnection(sqlConnector));
+                Console.WriteLine("SQL Server connection test: " + SQLDatabaseTester.TestDatabaseConnection(sqlConnector));
             }
             return 0;
         }

@@ -791,7 +791,7 @@ namespace DataClassBuilder.Net.Dll
 
         #region Properties
         /// <summary>
-        /// Kept as given; nothing written depends on it.
+        /// Set by the constructor; nothing written depends on it.
         /// </summary>
         private bool BusinessObjectPass
         {
