@@ -524,7 +524,6 @@ namespace DataClassBuilder.Net.Dll
         {
 
             bool results = false;
-            bool breakOut = false;
             string sql = "Select * From [" + (table.Name ?? string.Empty).Replace("]", "]]") + "]";
             OleDbCommand command = new OleDbCommand(sql, this.DatabaseConnection);
             System.Data.DataTable schemaTable;
@@ -535,22 +534,14 @@ namespace DataClassBuilder.Net.Dll
             {
                 // Checks each row's column name against the field name, and stops at the first
                 // row that matches.
-                foreach (DataColumn c in schemaTable.Columns)
+                columnName = row["ColumnName"].ToString();
+                if (field.FieldName.ToLower() == columnName.ToLower())
                 {
-                    columnName = row["ColumnName"].ToString();
-                    if (field.FieldName.ToLower() == columnName.ToLower())
+                    string autoField = row["IsAutoIncrement"].ToString();
+                    if (autoField.ToLower() == "true")
                     {
-                        string autoField = row["IsAutoIncrement"].ToString();
-                        if (autoField.ToLower() == "true")
-                        {
-                            results = true;
-                        }
-                        breakOut = true;
-                        break;
+                        results = true;
                     }
-                }
-                if (breakOut)
-                {
                     break;
                 }
             }
